@@ -1,0 +1,9 @@
+using log4net.Config;
+using System.Windows;
+
+namespace _calnoTo
+{
+    public partial class App : Application
+    {
+    }
+}
