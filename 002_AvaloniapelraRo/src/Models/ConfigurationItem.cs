@@ -5,5 +5,5 @@ namespace AvaloniapelraRo.Models;
 /// </summary>
 public abstract class ConfigurationItem
 {
-    public abstract string ToXML();
+    public virtual string ToXML() => throw new System.NotSupportedException();
 }

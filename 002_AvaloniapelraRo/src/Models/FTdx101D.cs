@@ -315,7 +315,7 @@ namespace AvaloniapelraRo.Models
             SendCommand($"PB0{s};", true);
         }
 
-        internal void PowerOn(bool isOn)
+        internal void PowerOn(bool isOn = true)
         {
             if (isOn)
             {
@@ -831,14 +831,14 @@ namespace AvaloniapelraRo.Models
             if (state != null) SendCommand($"VT{i}{(state.Value ? 1 : 0)}+0;", true);
         }
 
-        internal void SetVFOA(int param1, bool processResult)
+        internal void SetVFOA(int param1, bool processResult = false)
         {
             // Nine-digit zero-padded frequency: 14074000 gives "FA014074000;".
             var s = $"FA{param1:000000000};";
             SendCommand(s, processResult);
         }
 
-        internal void SetVFOB(int param1, bool processResult)
+        internal void SetVFOB(int param1, bool processResult = false)
         {
             var s = $"FB{param1:000000000};";
             SendCommand(s, processResult);

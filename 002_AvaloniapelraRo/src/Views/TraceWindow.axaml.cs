@@ -5,7 +5,6 @@ using System.Threading;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.Media;
-using AvaloniapelraRo.Classes;
 using AvaloniapelraRo.Models;
 using AvaloniapelraRo.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
