@@ -51,7 +51,7 @@ public class AppRPC : IAppRPC
     public void SetSpan(string side, int span)
     {
         log.Info($"SetSpan {side} {span}");
-        _radioModel.SSSpanMain = span;
+        _radioModel.SSSpanMain = Model._span[span];
     }
 
     public void SetSSMode(int side, char tag)

@@ -50,30 +50,16 @@ namespace AvaloniapelraRo.Models
 		{
 			try
 			{
-				var applicationDataFolderPath =
-					Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 				var directoryInfo = AppDomain.CurrentDomain.BaseDirectory;
-				// This file is only used as the copy target on first run. Settings are read from
-				// configV2.xml in the Documents folder.
-				var fileInfo = new FileInfo (applicationDataFolderPath + "/IXRINOR/pelraRo/config.xml");
 				var fileInfoV2 = new FileInfo(Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/IXRINOR/pelraRo/configV2.xml");
 
-				// On first run, the template configV2.xml shipped beside the executable is copied.
-				// The copies use overwrite false, so an existing target file is never replaced.
+				// On first run, the template configV2.xml shipped beside the executable is copied
+				// and read in the same run. An existing file is never replaced.
 				if (!fileInfoV2.Exists)
 				{
-					if (!fileInfo.Exists)
-					{
-						Directory.CreateDirectory(applicationDataFolderPath + "/IXRINOR/pelraRo");
-						File.Copy(directoryInfo + "/configV2.xml", fileInfo.FullName, false);
-					}
-					else
-					{
-						Directory.CreateDirectory(applicationDataFolderPath + "/IXRINOR/pelraRo");
-						File.Copy(directoryInfo + "/configV2.xml",
-							Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) +
-							"/IXRINOR/pelraRo/configV2.xml", false);
-					}
+					Directory.CreateDirectory(fileInfoV2.DirectoryName!);
+					File.Copy(directoryInfo + "/configV2.xml", fileInfoV2.FullName, false);
+					fileInfoV2.Refresh();
 				}
 
 				if (fileInfoV2.Exists)
@@ -147,6 +133,9 @@ namespace AvaloniapelraRo.Models
 						TemperatureDisplay = new TemperatureDisplayConfiguration(temperatureNode);
 					else
 						TemperatureDisplay = new TemperatureDisplayConfiguration();
+
+					foreach (var programNode in doc.XPathSelectElements("//RunPrograms/Program"))
+						Programs.Add(new RunProgramConfiguration(programNode));
 
 					var powerManagementNode = doc.XPathSelectElement("//PowerManagement");
 					// PowerManagement is only parsed when the element has attributes. A bare

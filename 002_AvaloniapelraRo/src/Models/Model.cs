@@ -26,13 +26,13 @@ namespace AvaloniapelraRo.Models
 
         private static Model _instance = null;
 
-        private readonly System.Collections.Generic.List<BandLimits> _bandLimits =
+        internal readonly System.Collections.Generic.List<BandLimits> _bandLimits =
             new System.Collections.Generic.List<BandLimits>();
 
         /// <summary>
         /// Span in Hz per span code; the index is the digit sent by the radio.
         /// </summary>
-        private readonly int[] _span = { 1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000 };
+        internal static readonly int[] _span = { 1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000 };
         /// <summary>
         /// One dictionary serves both sides and is keyed only by band selector. The remembered
         /// frequency for a band is therefore from whichever side left that band last.
@@ -261,6 +261,7 @@ namespace AvaloniapelraRo.Models
 
             Radio = new FTdx101D(this);
             InitializeAutoInformationProcessor();
+            CheckAutoInformationTimer.Elapsed += CheckAutoInformation;
             Rpc = new RpcServer(this);
             // The server task is stored, not awaited, so the constructor returns while the server
             // starts.
@@ -324,6 +325,7 @@ namespace AvaloniapelraRo.Models
                 0 => "Ant 3",
                 _ => "N/A"
             };
+            RadioModel!.Ant3Function = func;
         }
 
         internal void CalculateBands(Side side)

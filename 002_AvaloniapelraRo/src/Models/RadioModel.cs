@@ -786,11 +786,11 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
         this.WhenAnyValue(x => x.SSLevelMain)
             .Throttle(ms)
             .DistinctUntilChanged()
-            .Subscribe(newValue => { Model.Radio?.SetSSLevelMain(newValue); });
+            .Subscribe(newValue => { Model.Radio?.SetSSLevelMain(newValue / 2.0); });
         this.WhenAnyValue(x => x.SSLevelSub)
             .Throttle(ms)
             .DistinctUntilChanged()
-            .Subscribe(newValue => { Model.Radio?.SetSsLevelSub(newValue); });
+            .Subscribe(newValue => { Model.Radio?.SetSsLevelSub(newValue / 2.0); });
 
         this.WhenAnyValue(x => x.KeyerState)
             .Throttle(ms)
@@ -837,11 +837,11 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
         this.WhenAnyValue(x => x.SSSpanMain)
             .Throttle(ms)
             .DistinctUntilChanged()
-            .Subscribe(newValue => { Model.Radio?.SetSpan(Side.Main, newValue); });
+            .Subscribe(newValue => { Model.Radio?.SetSpan(Side.Main, Array.IndexOf(Model._span, newValue)); });
         this.WhenAnyValue(x => x.SSSpanSub)
             .Throttle(ms)
             .DistinctUntilChanged()
-            .Subscribe(newValue => { Model.Radio?.SetSpan(Side.Sub, newValue); });
+            .Subscribe(newValue => { Model.Radio?.SetSpan(Side.Sub, Array.IndexOf(Model._span, newValue)); });
 
 
         this.WhenAnyValue(x => x.SSModeMain)
@@ -857,7 +857,7 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
         this.WhenAnyValue(x => x.SSLevelMain)
             .Throttle(ms)
             .DistinctUntilChanged()
-            .Subscribe(newValue => { Model.Radio?.SetSSLevelMain(newValue); });
+            .Subscribe(newValue => { Model.Radio?.SetSSLevelMain(newValue / 2.0); });
         this.WhenAnyValue(x => x.VoxDelay)
             .Throttle(ms)
             .DistinctUntilChanged()
@@ -866,6 +866,27 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
             .Throttle(ms)
             .DistinctUntilChanged()
             .Subscribe(newValue => { Model.Radio?.SetVoxGain(newValue); });
+
+        this.WhenAnyValue(x => x.AmcOutputLevel)
+            .Throttle(ms)
+            .DistinctUntilChanged()
+            .Subscribe(newValue => { Model.Radio?.SetAMCLevel(newValue); });
+        this.WhenAnyValue(x => x.AntiVoxLevel)
+            .Throttle(ms)
+            .DistinctUntilChanged()
+            .Subscribe(newValue => { Model.Radio?.SetAntiVox(newValue); });
+        this.WhenAnyValue(x => x.KeyerSpeed)
+            .Throttle(ms)
+            .DistinctUntilChanged()
+            .Subscribe(newValue => { Model.Radio?.SetKeyerSpeed(newValue); });
+        this.WhenAnyValue(x => x.KeyerPitch)
+            .Throttle(ms)
+            .DistinctUntilChanged()
+            .Subscribe(newValue => { Model.Radio?.SetPitch(newValue); });
+        this.WhenAnyValue(x => x.Ant3Function)
+            .Throttle(ms)
+            .DistinctUntilChanged()
+            .Subscribe(newValue => { Model.Radio?.SetAnt3Function(newValue.ToString()); });
 
         this.WhenAnyValue(x => x.CwSpot)
             .Throttle(ms)
