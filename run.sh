@@ -7,10 +7,14 @@ work=$(mktemp -d /tmp/pelraRo.XXXXXX)
 dotnet build "$root/pelraRo.sln" -v q -nologo
 gcc -shared -fPIC -o "$work/libmodemlines.so" "$root/stubs/ModemLines/modemlines.c" -ldl
 
-socat pty,raw,echo=0,link="$work/radio" pty,raw,echo=0,link="$work/cat" & socat_radio=$!
-socat pty,raw,echo=0,link="$work/vsp-pelraRo" pty,raw,echo=0,link="$work/vsp-external" & socat_vsp=$!
+socat -d -d pty,raw,echo=0,link="$work/radio" pty,raw,echo=0,link="$work/cat" 2> "$work/socat-radio.log" &
+socat_radio=$!
+socat -d -d pty,raw,echo=0,link="$work/vsp-pelraRo" pty,raw,echo=0,link="$work/vsp-external" 2> "$work/socat-vsp.log" &
+socat_vsp=$!
 trap 'kill $socat_radio $socat_vsp ${standin:-} 2>/dev/null || true' EXIT
-while [ ! -e "$work/radio" ] || [ ! -e "$work/vsp-external" ]; do sleep 0.1; done
+until [ "$(grep -l "starting data transfer loop" "$work"/socat-*.log 2>/dev/null | wc -l)" = 2 ]; do sleep 0.1; done
+# The external program's end is held open, so that a program opening and closing it does not end socat.
+exec 3<> "$work/vsp-external"
 dotnet "$root/stubs/RadioStandIn/bin/Debug/net10.0/RadioStandIn.dll" "$work/radio" > "$work/radio.log" 2>&1 & standin=$!
 
 # The user's configuration (the shipped template on a first start) points at the ptys.

@@ -48,10 +48,16 @@ public sealed class AppFixture : IDisposable
         ExternalProgram2 = new PtyReader(external2);
         new Thread(() => Radio.Serve(RadioEnd)) { IsBackground = true }.Start();
 
-        // The UI thread runs its loop, as the program's does, for the whole test run.
-        Session = HeadlessUnitTestSession.StartNew(typeof(TestAppBuilder));
-        Session.Dispatch(() => { }, CancellationToken.None).Wait();
-        Session.Dispatch(() => Dispatcher.UIThread.MainLoop(_loop.Token), CancellationToken.None);
+        // The application starts on a UI thread of its own that runs the dispatcher loop, as the
+        // program's Main does.
+        var ready = new ManualResetEventSlim();
+        new Thread(() =>
+        {
+            TestAppBuilder.BuildAvaloniaApp().SetupWithoutStarting();
+            ready.Set();
+            Dispatcher.UIThread.MainLoop(_loop.Token);
+        }) { IsBackground = true }.Start();
+        ready.Wait();
         Run(() =>
         {
             ShippedRadioPortName = Model.Config.RadioPort.PortName;
@@ -73,7 +79,6 @@ public sealed class AppFixture : IDisposable
     }
 
     public string Home { get; }
-    public HeadlessUnitTestSession Session { get; }
     public Radio Radio { get; } = new();
 
     /// <summary>The radio's end of the CAT pty pair: what is written here reaches pelraRo from the radio.</summary>
@@ -111,12 +116,16 @@ public sealed class AppFixture : IDisposable
         Assert.True(condition());
     }
 
+    /// <summary>A socat pty pair, once socat has set both ends up and says it is transferring data.</summary>
     private (string, string) PtyPair()
     {
         var dir = Directory.CreateTempSubdirectory("pelraRo-pty").FullName;
-        var socat = Process.Start("socat", $"pty,raw,echo=0,link={dir}/a pty,raw,echo=0,link={dir}/b");
+        var socat = Process.Start(new ProcessStartInfo("socat",
+            $"-d -d pty,raw,echo=0,link={dir}/a pty,raw,echo=0,link={dir}/b") { RedirectStandardError = true })!;
         _socats.Add(socat);
-        WaitFor(() => File.Exists($"{dir}/a") && File.Exists($"{dir}/b"), 10);
+        while (socat.StandardError.ReadLine() is { } line && !line.Contains("starting data transfer loop"))
+        {
+        }
         return (new FileInfo($"{dir}/a").ResolveLinkTarget(true)!.FullName,
                 new FileInfo($"{dir}/b").ResolveLinkTarget(true)!.FullName);
     }
@@ -125,7 +134,6 @@ public sealed class AppFixture : IDisposable
     {
         Model.Radio.ClosePorts();
         _loop.Cancel();
-        Session.Dispose();
         _socats.ForEach(s => s.Kill());
     }
 }

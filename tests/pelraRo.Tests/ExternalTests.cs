@@ -45,8 +45,9 @@ public class ExternalTests(AppFixture app)
         await accepted.WaitAsync(TimeSpan.FromSeconds(10));
         var screen = new Screen();
         JsonRpc.Attach(reverse, screen);
+        WaitFor(() => screen.Calls.Contains("Connected"));
         app.FromRadio("SS04+07.5;");
-        WaitFor(() => screen.Calls.Contains("Connected") && screen.Calls.Contains("SetLevelSlider 0 15"));
+        WaitFor(() => screen.Calls.Contains("SetLevelSlider 0 15"));
     }
 
     private class Screen : IScreenRpc
