@@ -16,15 +16,17 @@ public partial class HistoryWindowViewModel : ReactiveObject
 
     public static void Add(HistoryEntry entry) => FTdx101D.History.Add(entry);
 
+    /// <summary>
+    /// Annotates the selected entry. The list shows entries as they were when they were put in it,
+    /// so the entry is put back annotated in its place.
+    /// </summary>
     public void AnnotateCommand()
     {
         var entry = SelectedEntry;
         if (entry == null) return;
-        entry.Annotation = Annotation;
-        // Putting the entry back in its place makes the list show the new annotation.
-        var index = History.IndexOf(entry);
-        if (index >= 0) History[index] = entry;
-        SelectedEntry = entry;
+        var annotated = new HistoryEntry(entry.Frequency, entry.mode_c, entry.Time) { Annotation = Annotation };
+        History[History.IndexOf(entry)] = annotated;
+        SelectedEntry = annotated;
     }
 
     /// <summary>Tunes the main VFO to the selected entry's frequency and mode.</summary>
