@@ -42,6 +42,28 @@ public class RadioTests(AppFixture app)
     }
 
     [Fact]
+    public void PowerOffThenOnReadsAndDrivesTheRadioAgain()
+    {
+        app.Run(() =>
+        {
+            app.ViewModel.PowerState = false;
+            app.ViewModel.TogglePowerButton();
+        });
+        // The radio, now off and with its ports closed, is set from its own front panel.
+        foreach (var command in new[] { "PS0;", "AI0;", "VD07;" }) app.Radio.Handle(command);
+        app.Run(() =>
+        {
+            app.ViewModel.PowerState = true;
+            app.ViewModel.TogglePowerButton();
+        });
+        WaitFor(() => app.Ask("PS;") == "PS1;" && app.Ask("AI;") == "AI1;");
+        // VD is read last but one, so the reads of KP are done when the control changes it.
+        WaitFor(() => app.RadioModel.VoxDelay == 7);
+        app.RadioModel.KeyerPitch = 30;
+        WaitFor(() => app.Ask("KP;") == "KP30;");
+    }
+
+    [Fact]
     public void AnAutoInformationLineUpdatesTheModel()
     {
         app.FromRadio("FB007123000;VS1;");

@@ -30,7 +30,7 @@ public class CatPort
     private readonly StringBuilder                     _receivedBuffer      = new StringBuilder();
     private readonly List<Thread>                      _threads             = new List<Thread>();
     public readonly  ConcurrentQueue<string>           SentQueue            = new ConcurrentQueue<string>();
-    private readonly CancellationTokenSource           _cleanIgnoreQueueCancellationTokenSource = new ();
+    private          CancellationTokenSource           _cleanIgnoreQueueCancellationTokenSource = new ();
     
     private          BlockingCollection<string>        _inputQueue          = new BlockingCollection<string>();
     private          BlockingCollection<SendQueueEntry> _sendQueue          = new BlockingCollection<SendQueueEntry>();
@@ -49,7 +49,7 @@ public class CatPort
     private readonly        IObservable<string>           ob;
     private readonly        IObservable<SendQueueEntry> ob1;
     private          SerialPort?    _serialPort;
-    private readonly IDisposable _outputSubscription;
+    private          IDisposable _outputSubscription;
     private readonly         IDisposable          _inputSubscription;
 
     /// <summary>
@@ -98,8 +98,14 @@ public class CatPort
         // constructor adds none.
         OutputStream.Connect();
         _outputSubscription = OutputStream.Subscribe( ProcessSend);
-        
-        // Started without awaiting; failures are only logged.
+        StartCleaning();
+    }
+
+    /// <summary>
+    /// Started without awaiting; failures are only logged.
+    /// </summary>
+    private void StartCleaning()
+    {
         CleanIgnoreQueueAsync().ContinueWith(task => 
         {
             if (task.Exception != null)
@@ -228,7 +234,8 @@ public class CatPort
         Thread.Sleep(50); // Allow time for the RX threads to terminate cleanly
         StopCleaning();
         _outputSubscription.Dispose();
-        _inputSubscription.Dispose();
+        // The input connection stays: one made again would compete for _inputQueue's lines with
+        // the loop of the disposed one, which still waits there and drops the line it takes.
         if (_serialPort != null)
         {
             // The handler is removed and followed by a pause so an in-flight DataReceived call can
@@ -271,6 +278,13 @@ public class CatPort
         // Opens the radio port first, then the enabled virtual ports, each with its own traffic
         // thread, then the optional SDR port.
         Debug.Assert(Model.Config != null, "Model.Config != null");
+        // After ClosePorts (power off) the send subscription and the cleaning are joined again.
+        if (_cleanIgnoreQueueCancellationTokenSource.IsCancellationRequested)
+        {
+            _cleanIgnoreQueueCancellationTokenSource = new CancellationTokenSource();
+            _outputSubscription = OutputStream.Subscribe(ProcessSend);
+            StartCleaning();
+        }
         RadioPortConfiguration? rp = Model.Config.RadioPort;
         if (rp != null)
         {
