@@ -275,9 +275,6 @@ public class CatPort
     /// </summary>
     public async Task OpenPortsAsync()
     {
-        // Opens the radio port first, then the enabled virtual ports, each with its own traffic
-        // thread, then the optional SDR port.
-        Debug.Assert(Model.Config != null, "Model.Config != null");
         // After ClosePorts (power off) the send subscription and the cleaning are joined again.
         if (_cleanIgnoreQueueCancellationTokenSource.IsCancellationRequested)
         {
@@ -285,6 +282,10 @@ public class CatPort
             _outputSubscription = OutputStream.Subscribe(ProcessSend);
             StartCleaning();
         }
+
+        // Opens the radio port first, then the enabled virtual ports, each with its own traffic
+        // thread, then the optional SDR port.
+        Debug.Assert(Model.Config != null, "Model.Config != null");
         RadioPortConfiguration? rp = Model.Config.RadioPort;
         if (rp != null)
         {
