@@ -44,11 +44,24 @@ public partial class MainWindow : Window
   
   
   private NamedPipeClientStream _stream;
-  private bool ConnectToServer() {
+  private async Task<bool> ConnectToServer() {
     Log.Info("Connecting to server...");
+    // A second Start replaces the connection, so the old one is released first.
+    (_jsonRpc as IDisposable)?.Dispose();
+    _jsonRpc = null;
+    _stream?.Dispose();
     _stream = new NamedPipeClientStream(".", "CatsRPCServer",PipeDirection.InOut, PipeOptions.Asynchronous); 
-    // Connect has no timeout and blocks the UI thread until the companion program opens its pipe.
-    _stream.Connect();
+    // The UI thread stays free while waiting, and gives up when the companion program does not
+    // open its pipe in time.
+    try
+    {
+      await _stream.ConnectAsync(5000);
+    }
+    catch (TimeoutException)
+    {
+      Log.Error("pelraRo is not running");
+      return false;
+    }
     _jsonRpc = JsonRpc.Attach<IAppRPC>(_stream);
     // Asks the companion program to open the reverse pipe served by RpcServer so it can push
     // settings back.
@@ -106,14 +119,14 @@ public partial class MainWindow : Window
    }
  }
 
-  private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
+  private async void ButtonBase_OnClick(object sender, RoutedEventArgs e)
   {
     DsDevice? capture = Array.Find(MultimediaUtil.VideoInputDevices, element => element.Name == "USB3.0 Capture");
     CameraCaptureElement.VideoCaptureDevice=capture;
     CameraCaptureElement.Play();
     // Video starts before the RPC link. A missing device gives a null capture device, and the pipe
     // connect still runs.
-    ConnectToServer();
+    await ConnectToServer();
   }
 
   private void LevelSlider_PreviewMouseWheel(object sender, MouseWheelEventArgs e)

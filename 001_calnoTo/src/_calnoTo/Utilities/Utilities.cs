@@ -122,11 +122,10 @@ public class ScreenRpc : IScreenRpc
   {
     log.Info($"SetSpan {side} {span}");
     var cb = side == '0' ? _parent.MainSpanComboBox : _parent.SubSpanComboBox;
-    foreach (var item in cb.Items)
+    // The items are read on the UI thread, which owns them; this call arrives on a pool thread.
+    Application.Current.Dispatcher.Invoke(new Action(delegate
     {
-      // One dispatcher hop is made per item. cb.Items is read off the UI thread, outside the
-      // dispatcher.
-      Application.Current.Dispatcher.Invoke(new Action(delegate
+      foreach (var item in cb.Items)
       {
         var comboItem = (System.Windows.Controls.ComboBoxItem)item;
         if ((string)comboItem.Tag == span.ToString())
@@ -134,8 +133,8 @@ public class ScreenRpc : IScreenRpc
           // A span with no matching tag leaves the current selection unchanged.
           cb.SelectedItem = comboItem; // Found it
         }        
-      }));
-    } 
+      }
+    }));
   }
 
    public void SetSSMode(char side, char mode)
