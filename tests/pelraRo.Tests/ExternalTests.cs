@@ -24,6 +24,15 @@ public class ExternalTests(AppFixture app)
         WaitFor(() => logger.Received.Contains("AI1;"));
         WaitFor(() => logger.Received.Contains("RM0"));
         Assert.Equal("", other.Received);
+
+        // Queries written while the radio's lines are relayed to the port reach the radio whole.
+        for (var i = 0; i < 50; i++)
+        {
+            app.FromRadio("RM0123000;RM0123000;RM0123000;");
+            logger.Write("ID;");
+            Thread.Sleep(20);
+        }
+        WaitFor(() => logger.Received.Split("ID0681;").Length - 1 == 51);
     }
 
     [Fact]
@@ -40,6 +49,8 @@ public class ExternalTests(AppFixture app)
         var expected = radio.SSStartFrequencyMain + radio.SSSpanMain / 4;
         screenApp.TuneFrom(0.25);
         WaitFor(() => radio.FrequencyMain == expected);
+        screenApp.SetSpan("1", 5);
+        WaitFor(() => app.Ask("SS15;") == "SS1550000;");
 
         screenApp.ConnectBack();
         await accepted.WaitAsync(TimeSpan.FromSeconds(10));

@@ -46,12 +46,15 @@ public class AppRPC : IAppRPC
     }
 
     /// <summary>
-    /// The side argument is only logged; the span is always applied to the main receiver.
+    /// Side "0" is the main receiver; any other side is the sub receiver, as in SetSSMode.
     /// </summary>
     public void SetSpan(string side, int span)
     {
         log.Info($"SetSpan {side} {span}");
-        _radioModel.SSSpanMain = Model._span[span];
+        if (side == "0")
+            _radioModel.SSSpanMain = Model._span[span];
+        else
+            _radioModel.SSSpanSub = Model._span[span];
     }
 
     public void SetSSMode(int side, char tag)

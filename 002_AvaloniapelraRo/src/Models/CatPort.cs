@@ -45,7 +45,7 @@ public class CatPort
     /// Milliseconds to send one character, set at the end of OpenPortsAsync; stays 0 until then, so
     /// earlier sends only wait 2 ms.
     /// </summary>
-    private static          int     _timeToSendChar;
+    private static          double  _timeToSendChar;
     private readonly        IObservable<string>           ob;
     private readonly        IObservable<SendQueueEntry> ob1;
     private          SerialPort?    _serialPort;
@@ -167,12 +167,15 @@ public class CatPort
                     }
 
                     SentQueueEvent.Set();
+                    // The next command discards the output buffer, so each gap covers the time the
+                    // port takes to send this one.
+                    var timeToSend = (int) Math.Ceiling(_timeToSendChar * sendQueueEntry.Command.Length);
                     if (sendQueueEntry.Command.StartsWith("FA") || sendQueueEntry.Command.StartsWith("FB"))
                     {
-                        // FA/FB frequency commands get a fixed 5 ms gap regardless of length.
-                        Thread.Sleep(5);
+                        // FA/FB frequency commands get a 5 ms gap on top.
+                        Thread.Sleep(5 + timeToSend);
                     }
-                    else Thread.Sleep(2 + _timeToSendChar * sendQueueEntry.Command.Length);
+                    else Thread.Sleep(2 + timeToSend);
                 }
                 else
                 {
@@ -330,12 +333,13 @@ public class CatPort
         {
             Debug.Assert(App.Services != null, "App.Services != null");
             var vm = App.Services.GetRequiredService<MainWindowViewModel>();
-            // .Result blocks this thread on the dialog.
-            bool result = vm.ShowCustomDialog("Unable to open radio CAT port " + rp?.PortName +
+            // Awaited, not waited on: this runs on the UI thread, which shows the dialog.
+            bool result = await vm.ShowCustomDialog("Unable to open radio CAT port " + rp?.PortName +
                                               " because it is not defined. Please review the configuration file and correct."
-                                             ).Result;
+                                             );
             MyLogger.Log().Error("open radio CAT port {rp.PortName} because it is undefined.");
             log4net.LogManager.Shutdown();
+            return;
         }
 
         foreach (VirtualPortConfiguration p in Model.Config.Ports)
@@ -413,7 +417,7 @@ public class CatPort
         }
 
         // Calculate send delay time
-        _timeToSendChar = 1000 / (_serialPort.BaudRate / 10);
+        _timeToSendChar = 1000.0 / (_serialPort.BaudRate / 10);
     }
 
     /// <summary>
@@ -510,9 +514,8 @@ public class CatPort
                             // don't do anything
                             continue;
                         }
-                        // Discarding both buffers before each write drops input the external
-                        // program has not yet sent through the DataReceived path.
-                        sp.DiscardInBuffer();
+                        // Only the output is discarded: the input holds the external program's
+                        // commands, which the DataReceived path has not read yet.
                         sp.DiscardOutBuffer();
                         if (command != null &&
                             sp.BytesToWrite + command.Length < sp.WriteBufferSize
@@ -660,7 +663,10 @@ public class CatPort
                             }
                         }
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex)
+                    {
+                        MyLogger.Log().Error($"Error handling a command from {sp.PortDescription}: {ex.Message}");
+                    }
                 }
         }
     }
