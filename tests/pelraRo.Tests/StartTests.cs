@@ -1,3 +1,6 @@
+using System.Globalization;
+using System.Xml.Linq;
+using System.Xml.XPath;
 using Avalonia;
 using Avalonia.Media;
 using AvaloniapelraRo.Models;
@@ -25,6 +28,23 @@ public class StartTests(AppFixture app)
         Assert.Equal(["/usr/bin/true"], config.Programs.Select(p => p.Path));
         Assert.False(config.PowerManagement.OffAtEnd);
         Assert.Equal("calnoTo.exe", config.ScreenExecutableConfig!.Path);
+    }
+
+    [Fact]
+    public void SettingsAreReadInAnyCultureAndWrittenBackAsLoaded()
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        var config = Model.Config;
+        config.TemperatureDisplay = new TemperatureDisplayConfiguration(
+            XElement.Parse("<TemperatureDisplay enable=\"true\"><ratio>0.25</ratio></TemperatureDisplay>"));
+        config.Tuning.SpinThreshold = 3;
+
+        var saved = config.ToXml();
+        Assert.Equal("0.25", saved.XPathSelectElement("//TemperatureDisplay/ratio")!.Value);
+        Assert.Equal("3", saved.XPathSelectElement("//Tuning/SpinThreshold")!.Value);
+        Assert.Equal("false", saved.XPathSelectElement("//DXCluster")!.Attribute("enable")!.Value);
+        Assert.Equal("100", saved.XPathSelectElement("//ReactiveThrottle")!.Value);
+        Assert.Equal("calnoTo.exe", saved.XPathSelectElement("//ScreenExecutablePath")!.Attribute("path")!.Value);
     }
 
     [Fact]

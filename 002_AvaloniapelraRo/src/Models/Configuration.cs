@@ -82,9 +82,9 @@ namespace AvaloniapelraRo.Models
 					else
 					{
 						// ShowAsync is not awaited, so loading carries on with the default
-						// RadioPort after the message appears.
+						// RadioPort until the message is acknowledged; then the program ends.
 						var box2 = MessageBoxManager.GetMessageBoxStandard("Error", "Incomplete configuration - cannot continue", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.None, WindowStartupLocation.CenterScreen);
-						box2.ShowAsync();
+						box2.ShowAsync().ContinueWith(_ => Environment.Exit(-1));
 					}
 
 					var voiceMeeterNode = doc.XPathSelectElement("//VoiceMeeter");
@@ -179,6 +179,7 @@ namespace AvaloniapelraRo.Models
 					{
                         var server = clusterNode.XPathSelectElement("//ClusterServer")?.Value;
 						var port = clusterNode.XPathSelectElement("//ClusterServerPort")?.Value;
+						ClusterConfig.Enabled = true;
 						ClusterConfig.ServerName = server;
 						// TryParse writes its result straight into the ServerPort field. An absent
 						// or non-numeric port leaves ServerPort at 0.
@@ -464,9 +465,10 @@ namespace AvaloniapelraRo.Models
 					new XElement("Description", port.Description)));
 
 	        rootNode.Add(portNode);
+	        rootNode.Add(new XElement("ReactiveThrottle", ReactiveThrottle.Throttle));
 
-	        // Both branches write the same comment and the same ratio of 0.4. Only the enable
-	        // attribute differs, so the stored ratio is not carried over from the loaded file.
+	        // Both branches write the same comment and the loaded ratio. Only the enable attribute
+	        // differs.
 	        if (TemperatureDisplay.TemperatureDisplayEnabled)
 	        {
 		        rootNode.Add(new XComment("TemperatureDisplay - ...\r\n\t\tWindow."));
@@ -474,7 +476,7 @@ namespace AvaloniapelraRo.Models
 		        XElement enableTemperature = new XElement("TemperatureDisplay"
 			        , new XAttribute("enable", true));
 
-		        enableTemperature.Add(new XElement("ratio", 0.4));
+		        enableTemperature.Add(new XElement("ratio", TemperatureDisplay.Ratio));
 		        rootNode.Add(enableTemperature);
 	        }
 	        else
@@ -484,7 +486,7 @@ namespace AvaloniapelraRo.Models
 		        XElement enableTemperature = new XElement("TemperatureDisplay"
 			        , new XAttribute("enable", false));
 
-		        enableTemperature.Add(new XElement("ratio", 0.4));
+		        enableTemperature.Add(new XElement("ratio", TemperatureDisplay.Ratio));
 		        rootNode.Add(enableTemperature);
 	        }
 
@@ -533,6 +535,9 @@ namespace AvaloniapelraRo.Models
 	        videoNode.Add(new XElement("CaptureDevice", VideoConfig.DeviceName));
 	        rootNode.Add(videoNode);
 
+	        if (ScreenExecutableConfig != null)
+		        rootNode.Add(new XElement("ScreenExecutablePath", new XAttribute("path", ScreenExecutableConfig.Path)));
+
 	        rootNode.Add(
 		        new XComment(
 			        "PowerManagement  - determine if the radio should be powered up on program start and down at program end."));
@@ -567,16 +572,13 @@ namespace AvaloniapelraRo.Models
 	        rootNode.Add(new XComment(
 		        "Tuning - the SpinThreshold slows the tuning rate when spinning the mouse wheel. The optimum value is almost certainly zero."));
 
-	        // SpinThreshold is always written as 0, whatever value Tuning.SpinThreshold holds.
 	        XElement tuning = new XElement("Tuning",
-		        new XElement("SpinThreshold", 0));
+		        new XElement("SpinThreshold", Tuning.SpinThreshold));
 
 	        rootNode.Add(tuning);
 
-	        // DXCluster is always written with enable set to true, even when it was disabled or
-	        // absent on load.
 	        XElement clusterNode = new XElement("DXCluster",
-		        new XAttribute("enable", true));
+		        new XAttribute("enable", ClusterConfig.Enabled));
 
 	        clusterNode.Add(
 		        new XElement("ClusterServer", ClusterConfig.ServerName),

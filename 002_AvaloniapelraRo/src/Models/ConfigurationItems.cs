@@ -113,6 +113,7 @@ namespace AvaloniapelraRo.Models
 
     internal class ClusterConfig : ConfigurationItem
     {
+        public bool Enabled;
         public string UserName { get; set; } = "XYZ123";
         public bool SetFt8 { get; set; } = true;
         public bool SetBeacon { get; set; } = true;

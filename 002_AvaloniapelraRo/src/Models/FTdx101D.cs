@@ -561,8 +561,8 @@ namespace AvaloniapelraRo.Models
             HistoryDelay = timeout;
             _historyTimerMain.Stop();
             _historyTimerSub.Stop();
-            _historyTimerMain.Interval = timeout;
-            _historyTimerSub.Interval = timeout;
+            _historyTimerMain.Interval = timeout * 1000;
+            _historyTimerSub.Interval = timeout * 1000;
             _historyTimerMain.Start();
             _historyTimerSub.Start();
         }
@@ -758,14 +758,14 @@ namespace AvaloniapelraRo.Models
         {
             // Sign and one decimal place: 3.5 gives "+03.5", so the command is "SS04+03.5;".
             var s = "{0:+00.0;-00.0}";
-            var l = string.Format(s, level);
+            var l = string.Format(System.Globalization.CultureInfo.InvariantCulture, s, level);
             var sq = "SS04" + l + ";";
             SendCommand(sq, false);
         }
 
         internal void SetSsLevelSub(double level)
         {
-            var s = string.Format("{0:+00.0;-00.0}", level);
+            var s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:+00.0;-00.0}", level);
             var sq = "SS14" + s + ";";
             SendCommand(sq, false);
         }

@@ -1196,7 +1196,7 @@ namespace AvaloniapelraRo.Models
                 case '4':
                     // The level is five characters starting at index 4.
                     var levelVal = s.Substring(4, 5);
-                    var level = double.Parse(levelVal);
+                    var level = double.Parse(levelVal, System.Globalization.CultureInfo.InvariantCulture);
                     // The level is doubled and truncated toward zero: 5.5 becomes 11 and -2.3
                     // becomes -4.
                     var i = (int)(level * 2);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
@@ -7,14 +8,14 @@ namespace AvaloniapelraRo.Models;
 public class TemperatureDisplayConfiguration : ConfigurationItem
 {
     /// <summary>
-    /// Having a ratio element turns the display on; a missing element throws, and float.Parse
-    /// follows the current culture's decimal separator.
+    /// Having a ratio element turns the display on; a missing element throws. The file's ratio has
+    /// a decimal point whatever the culture.
     /// </summary>
     public TemperatureDisplayConfiguration(XElement e)
     {
         XElement? ratio = e.XPathSelectElement("ratio");
 
-        Ratio = float.Parse(ratio.Value);
+        Ratio = float.Parse(ratio.Value, CultureInfo.InvariantCulture);
         TemperatureDisplayEnabled = true;
     }
 

@@ -9,7 +9,7 @@ public partial class HistoryWindowViewModel : ReactiveObject
 {
     [Reactive] private HistoryEntry? _selectedEntry;
     [Reactive] private string _annotation = "";
-    [Reactive] private int _historyTimeout = FTdx101D.HistoryDelay * 1000;
+    [Reactive] private int _historyTimeout = FTdx101D.HistoryDelay;
 
     /// <summary>The radio's history list itself, not a copy.</summary>
     public ObservableCollection<HistoryEntry> History => FTdx101D.History;
