@@ -78,8 +78,7 @@ public class AppThemeing
             Splat.LogHost.Default.Error("Error loading theme.csv because " + e.Message + ".",
                                         nameof(LoadTheme));
             LogManager.Shutdown();
-            // Exit code 0 is used even on this failure path.
-            Environment.Exit(0);
+            Environment.Exit(-1);
         }
     }
 

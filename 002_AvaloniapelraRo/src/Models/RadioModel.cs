@@ -345,7 +345,7 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
 
     /// <summary>
     /// This flag gates the outgoing frequency pipelines. TogglePower sets it to true after the
-    /// radio has been switched on.
+    /// radio has been switched on, and to false when it is switched off.
     /// </summary>
     public bool IsPoweredOn
     {
@@ -1099,7 +1099,7 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
                     if (pro.Length == 0) // only run once
                     {
                         Console.WriteLine("Not running");
-                        Process process = new();
+                        using Process process = new();
                         // The path is started directly as the file to run, and the window is
                         // requested maximised.
                         process.StartInfo.FileName = path;
@@ -1112,6 +1112,8 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
                         Console.WriteLine("Running");
                     }
 
+                    foreach (var running in pro) running.Dispose();
+
                 }));
         }
         else
@@ -1119,6 +1121,7 @@ public partial class RadioModel : ReactiveUI.ReactiveObject
             // The power off command is sent while the ports are still open; closing them first
             // would leave no way to send it.
             Debug.Assert(Model.Radio != null, "Model.Radio != null");
+            IsPoweredOn = false;
             Model.Radio.PowerOn(false);
             Model.Radio.ClosePorts();
         }

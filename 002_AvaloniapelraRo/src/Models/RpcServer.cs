@@ -46,7 +46,16 @@ public class RpcServer
 
             // Main thread of this loop will wait for a request as expected.
             Debug.Assert(Model != null);
-            await rpcNps.WaitForConnectionAsync(Model.TokenSource.Token);
+            try
+            {
+                await rpcNps.WaitForConnectionAsync(Model.TokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                // The waiting instance belongs to no client yet, so it is released here.
+                rpcNps.Dispose();
+                throw;
+            }
 
             // We don't know how many connections this pipeName can handle, but most likely just 1.
             // We don't know how many clients will be calling us.

@@ -77,8 +77,11 @@ public partial class MainWindowViewModel : ReactiveObject, IMainWindowViewModel
         if (sender is Slider slider) slider.Value = 0;
     }
 
-    public void ChangeBand(Side side, BandSelectorItem? added, BandSelectorItem? removed) =>
-        Model.Instance.SelectBand(side, added!.BandSelector!);
+    /// <summary>A cleared selection selects no band.</summary>
+    public void ChangeBand(Side side, BandSelectorItem? added, BandSelectorItem? removed)
+    {
+        if (added != null) Model.Instance.SelectBand(side, added.BandSelector!);
+    }
 
     public void TuneButtonDown(object sender, PointerPressedEventArgs e) => RadioModel.SetTx(true);
 

@@ -153,7 +153,7 @@ namespace AvaloniapelraRo.Views
         
         private void MainBandSelector_OnSelectionChanged(object? sender, SelectionChangedEventArgs e)
         {
-            BandSelectorItem added = e.AddedItems[0] as BandSelectorItem;
+            BandSelectorItem? added = e.AddedItems.Count > 0 ? e.AddedItems[0] as BandSelectorItem : null;
             BandSelectorItem? removed = null;
             if (e.RemovedItems.Count > 0)
             {
@@ -168,7 +168,7 @@ namespace AvaloniapelraRo.Views
 
         private void SubBandSelector_OnSelectionChanged(object? sender, SelectionChangedEventArgs e)
         {
-            BandSelectorItem added = e.AddedItems[0] as BandSelectorItem;
+            BandSelectorItem? added = e.AddedItems.Count > 0 ? e.AddedItems[0] as BandSelectorItem : null;
             BandSelectorItem? removed = null;
             if (e.RemovedItems.Count > 0)
             {

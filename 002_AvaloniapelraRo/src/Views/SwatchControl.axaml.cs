@@ -1,3 +1,4 @@
+using Avalonia;
 using Avalonia.Controls;
 
 using System.Collections.Generic;
@@ -34,6 +35,16 @@ namespace AvaloniapelraRo.Views
         public string BackgroundName { get; set; }
 
         public string ForegroundName { get; set; }
+
+        /// <summary>
+        /// A swatch leaves the list with its window, so a closed window's swatches are neither
+        /// returned nor kept.
+        /// </summary>
+        protected override void OnDetachedFromVisualTree(VisualTreeAttachmentEventArgs e)
+        {
+            base.OnDetachedFromVisualTree(e);
+            controls.Remove(this);
+        }
 
         public static SwatchControl GetSelectedItem()
         {
