@@ -80,6 +80,22 @@ public class RadioTests(AppFixture app)
     }
 
     [Fact]
+    public void AutoInformationIsTurnedOnAgainWhenMeterReadingsStop()
+    {
+        Model.CheckAutoInformationTimer.Interval = 2000;
+        try
+        {
+            // The radio stops sending auto-information, and with it the meter readings.
+            app.Radio.Handle("AI0;");
+            WaitFor(() => app.Ask("AI;") == "AI1;");
+        }
+        finally
+        {
+            Model.CheckAutoInformationTimer.Interval = 50000;
+        }
+    }
+
+    [Fact]
     public void SelectBandKeepsABandStack()
     {
         var model = Model.Instance;
