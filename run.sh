@@ -20,7 +20,7 @@ dotnet "$root/stubs/RadioStandIn/bin/Debug/net10.0/RadioStandIn.dll" "$work/radi
 # The user's configuration (the shipped template on a first start) points at the ptys.
 mkdir -p "$HOME/Documents/IXRINOR/pelraRo"
 config="$HOME/Documents/IXRINOR/pelraRo/configV2.xml"
-[ -e "$config" ] || cp "$root/002_AvaloniapelraRo/src/configV2.xml" "$config"
+[ -e "$config" ] || cp "$root/AvaloniapelraRo/src/configV2.xml" "$config"
 python3 - "$config" "$(readlink -f "$work/cat")" "$(readlink -f "$work/vsp-pelraRo")" <<'PY'
 import sys, xml.etree.ElementTree as ET
 path, radio, vsp = sys.argv[1:]
@@ -32,4 +32,4 @@ tree.write(path, xml_declaration=True, encoding='utf-8')
 PY
 echo "Stand-in radio log: $work/radio.log"
 echo "External program end of the virtual port: $(readlink -f "$work/vsp-external")"
-LD_PRELOAD="$work/libmodemlines.so" dotnet "$root/002_AvaloniapelraRo/bin/Debug/net10.0/pelraRo.dll" "$@"
+LD_PRELOAD="$work/libmodemlines.so" dotnet "$root/AvaloniapelraRo/bin/Debug/net10.0/pelraRo.dll" "$@"
