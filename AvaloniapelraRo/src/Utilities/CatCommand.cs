@@ -144,8 +144,7 @@ namespace AvaloniapelraRo.Utilities
         /// </summary>
         public static CatCommand FindCommand(string code)
         {
-            CatCommand? cmd = Commands.GetValueOrDefault(code);
-            return cmd;
+            return Commands.GetValueOrDefault(code);
         }
 
         /// <summary>
@@ -161,21 +160,17 @@ namespace AvaloniapelraRo.Utilities
             CatCommand c = FindCommand(code);
             if (c == null || !c.IsQuery)
                 return null;
-            string cc;
             switch (code)
             {
                 case "AC":
-                    cc = "AC00[012];";
-                    return cc;
+                    return "AC00[012];";
                 case "AG":
                 case "RG":
                 case "SH":
                 case "SQ":
                     // Echoes the parameter character from the sent text, so "AG0;" gives
                     // "AG0\d{3};" and only matches the reply for that parameter.
-                    char first = cmd[2];
-                    cc = code + first + @"\d{3};";
-                    return cc;
+                    return code + cmd[2] + @"\d{3};";
                 case "AI":
                 case "BI":
                 case "FS":
@@ -193,14 +188,11 @@ namespace AvaloniapelraRo.Utilities
                 case "VS":
                 case "VX":
                 case "XT":
-                    cc = code + @"\d;";
-                    return cc;
+                    return code + @"\d;";
                 case "AN":
                     // These cases read cmd[2], and some also cmd[3], so the sent text must carry
                     // those characters or the indexing throws.
-                    char tFirst = cmd[2];
-                    cc = "AN" + tFirst + "[123]0;";
-                    return cc;
+                    return "AN" + cmd[2] + "[123]0;";
                 case "AO":
                 case "AV":
                 case "MG":
@@ -209,162 +201,96 @@ namespace AvaloniapelraRo.Utilities
                 case "PC":
                 case "PL":
                 case "VG":
-                    cc = code + @"\d{3};";
-                    return cc;
+                    return code + @"\d{3};";
                 case "BC":
-                    char zFirst = cmd[2];
-                    cc = "BC" + zFirst + "[01];";
-                    return cc;
+                    return "BC" + cmd[2] + "[01];";
                 case "BP":
-                    char hFirst = cmd[2];
-                    char second = cmd[3];
-                    cc = "BP" + hFirst + second + @"\d{3};";
-                    return cc;
+                    return "BP" + cmd[2] + cmd[3] + @"\d{3};";
                 case "BY":
                 case "FR":
                 case "SD":
-                    cc = code + @"\d{2};";
-                    return cc;
+                    return code + @"\d{2};";
                 case "CF":
-                    cc = code + @"\d{8};";
-                    return cc;
+                    return code + @"\d{8};";
                 case "CN":
-                    char fFirst = cmd[2];
-                    cc = "CN" + fFirst + @"0\d{3};";
-                    return cc;
+                    return "CN" + cmd[2] + @"0\d{3};";
                 case "CO":
-                    char lFirst = cmd[2];
-                    char lSecond = cmd[3];
-                    cc = "CO" + lFirst + lSecond + @"\d{4};";
-                    return cc;
+                    return "CO" + cmd[2] + cmd[3] + @"\d{4};";
                 case "CS":
                 case "FN":
-                    cc = code + @"[01];";
-                    return cc;
+                    return code + @"[01];";
                 case "DA":
-                    cc = "DA0000" + @"\d{4};";
-                    return cc;
+                    return "DA0000" + @"\d{4};";
                 case "CT":
-                    char iFirst = cmd[2];
-                    cc = "CT" + iFirst + @"[012];";
-                    return cc;
+                    return "CT" + cmd[2] + @"[012];";
                 case "DT":
-                    char hsSecond = cmd[2];
-                    cc = "DT" + hsSecond + @"\d*;";
-                    return cc;
+                    return "DT" + cmd[2] + @"\d*;";
                 case "EM":
-                    char xFirst = cmd[2];
-                    char xSecond = cmd[3];
-                    cc = "EM" + xFirst + xSecond + @"[^;]*;";
-                    return cc;
+                    return "EM" + cmd[2] + cmd[3] + @"[^;]*;";
                 case "EX":
                     // Takes a four-character parameter, so the text needs at least six characters,
                     // e.g. "EX0301;" gives "EX0301[^;]*;".
-                    string second9 = cmd.Substring(2, 4);
-                    cc = "EX" + second9 + @"[^;]*;";
-                    return cc;
+                    return "EX" + cmd.Substring(2, 4) + @"[^;]*;";
                 case "FA":
                 case "FB":
-                    cc = code + @"\d{9};";
-                    return cc;
+                    return code + @"\d{9};";
                 case "GT":
-                    char eFirst = cmd[2];
-                    cc = "GT" + eFirst + "[0-6];";
-                    return cc;
+                    return "GT" + cmd[2] + "[0-6];";
                 case "ID":
-                    cc = "ID" + @"\d{4};";
-                    return cc;
+                    return "ID" + @"\d{4};";
                 case "IF":
                 case "OI":
-                    cc = code + @"[^;]*;";
-                    return cc;
+                    return code + @"[^;]*;";
                 case "IS":
-                    char dFirst = cmd[2];
-                    cc = "IS" + dFirst + @"0[\+\-]\d{4};";
-                    return cc;
+                    return "IS" + cmd[2] + @"0[\+\-]\d{4};";
                 case "KM":
-                    char kFirst = cmd[2];
-                    cc = "KM" + kFirst + @"[^;]*;";
-                    return cc;
+                    return "KM" + cmd[2] + @"[^;]*;";
                 case "KP":
-                    cc = "KP" + @"\d{2};";
-                    return cc;
+                    return "KP" + @"\d{2};";
                 case "LM":
                 case "RI":
-                    char cFirst = cmd[2];
-                    cc = code + cFirst + @"\d;";
-                    return cc;
+                    return code + cmd[2] + @"\d;";
                 case "MD":
-                    char bFirst = cmd[2];
                     // Unlike most patterns this allows any single non-semicolon character rather
                     // than a digit.
-                    cc = code + bFirst + @"[^;];";
-                    return cc;
+                    return code + cmd[2] + @"[^;];";
                 case "NA":
                 case "NB":
                 case "NR":
                 case "OS":
                 case "PA":
                 case "PB":
-                    char aFirst = cmd[2];
-                    cc = code + aFirst + @"\d;";
-                    return cc;
+                    return code + cmd[2] + @"\d;";
                 case "ML":
-                    char rmFirst = cmd[2];
-                    cc = "ML" + rmFirst + @"\d{3};";
-                    return cc;
+                    return "ML" + cmd[2] + @"\d{3};";
                 case "MR":
                     // Substring(2, 1) throws like the indexer when the character is missing.
-                    string rmFirst2 = cmd.Substring(2, 1);
-                    cc = "MR" + rmFirst2 + @"\d{22};";
-                    return cc;
+                    return "MR" + cmd.Substring(2, 1) + @"\d{22};";
                 case "MS":
-                    cc = "MS" + @"\d{2};";
-                    return cc;
+                    return "MS" + @"\d{2};";
                 case "MT":
-                    string thFirst = cmd.Substring(2, 1);
-                    cc = "MT" + thFirst + @"\d{35};";
-                    return cc;
+                    return "MT" + cmd.Substring(2, 1) + @"\d{35};";
                 case "NL":
-                    cc = "NL0" + @"\d{3};";
-                    return cc;
+                    return "NL0" + @"\d{3};";
                 case "PR":
-                    char suFirst = cmd[2];
-                    cc = "PR" + suFirst + @"\d;";
-                    return cc;
+                    return "PR" + cmd[2] + @"\d;";
                 case "RA":
-                    char raFirst = cmd[2];
-                    cc = code + raFirst + @"\d;";
-                    return cc;
+                    return code + cmd[2] + @"\d;";
                 case "RF":
-                    char rfFirst = cmd[2];
                     // Accepts the digits 6 to 9 or the letter A only.
-                    cc = code + rfFirst + @"[6789A];";
-                    return cc;
+                    return code + cmd[2] + @"[6789A];";
                 case "RL":
-                    char rlFirst = cmd[2];
-                    cc = code + rlFirst + @"\d{2};";
-                    return cc;
+                    return code + cmd[2] + @"\d{2};";
                 case "RM":
-                    char rmFirst1 = cmd[2];
-                    cc = code + rmFirst1 + @"\d{6};";
-                    return cc;
+                    return code + cmd[2] + @"\d{6};";
                 case "SF":
-                    char sfFirst = cmd[2];
-                    cc = code + sfFirst + @"[0123456789ABCDE];";
-                    return cc;
+                    return code + cmd[2] + @"[0123456789ABCDE];";
                 case "SS":
-                    char ssFirst = cmd[2];
-                    char ssSecond = cmd[3];
-                    cc = "SS" + ssFirst + ssSecond + @"\d{5};";
-                    return cc;
+                    return "SS" + cmd[2] + cmd[3] + @"\d{5};";
                 case "VD":
-                    cc = code + @"\d{4};";
-                    return cc;
+                    return code + @"\d{4};";
                 case "VT":
-                    char vtFirst = cmd[2];
-                    cc = code + vtFirst + @"\d{5};";
-                    return cc;
+                    return code + cmd[2] + @"\d{5};";
             }
             // Reached by queryable codes with no case above, such as FD.
             return "??";
