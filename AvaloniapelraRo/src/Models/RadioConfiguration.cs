@@ -30,9 +30,9 @@ public class RadioConfiguration
 	/// <summary>
 	/// Takes its RadioModel from the parent Model once, so later writes go to that instance.
 	/// </summary>
-	public RadioConfiguration ( Model parentWindow )
+	public RadioConfiguration ( Model model )
 	{
-		_radioModel = parentWindow.RadioModel;
+		_radioModel = model.RadioModel;
 	}
 
 	/// <summary>
@@ -42,8 +42,7 @@ public class RadioConfiguration
 	private static void Ant3FunctionChanged ( int func )
 	{
 		Debug.Assert(App.Services != null, "App.Services != null");
-		Model window = Model.Instance;
-		window.Antenna3FunctionChanged(func);
+		Model.Instance.Antenna3FunctionChanged(func);
 	}
 	#region Event Handlers - Export/Import
 
@@ -56,8 +55,8 @@ public class RadioConfiguration
 	internal void ProcessEXMessage ( string s )
 	{
 		Debug.Assert(App.Services != null, "App.Services != null");
-		Model? mvm = Model.Instance;
-		var radtyp = int.Parse(s.Substring(2, 2));
+		Model? model = Model.Instance;
+		var type = int.Parse(s.Substring(2, 2));
 		var menu = int.Parse(s.Substring(4, 2));
 		var item = int.Parse(s.Substring(6, 2));
 		int value;
@@ -66,7 +65,7 @@ public class RadioConfiguration
 		if( !int.TryParse(s.Substring(8, s.Length - 1 - 8), out value ) ) value = -1 ;
 		// Type 1 stores values in SSB. Type 3 forwards values to the antenna handler and to
 		// RadioModel. Other types are matched but have no effect.
-		switch (radtyp)
+		switch (type)
 		{
 			case 1:		// SSB
 				switch (menu)
@@ -101,12 +100,12 @@ public class RadioConfiguration
 							case 10:	// HM
 								break;
 							case 11:	// RPTT
-								if (mvm != null)
+								if (model != null)
 								{
 								}
 								break;
 							case 12:	// R.PORT
-								if (mvm != null)
+								if (model != null)
 								{
 								}
 								break;
@@ -242,8 +241,7 @@ public class RadioConfiguration
 							case 3:		// ANT3
 								// The raw value, including -1 from a failed parse, is passed on as
 								// the function number.
-								int rm = value;
-								Ant3FunctionChanged(rm);
+								Ant3FunctionChanged(value);
 								break;
 						}
 						break;
@@ -264,8 +262,7 @@ public class RadioConfiguration
 						}
 						break;
 					case 4:		// TX GENERAL
-						int dt2 = item;
-						switch (dt2)
+						switch (item)
 						{
 							case 5:		// VOX GAIN
 								break;
@@ -274,12 +271,10 @@ public class RadioConfiguration
 				}
 				break;
 			case 4:		// AM
-				int dt3 = menu;
-				switch (dt3)
+				switch (menu)
 				{
 					case 1:		// MAIN
-						int dt4 = item;
-						switch (dt4)
+						switch (item)
 						{
 							case 5: 	// VOX GAIN
 								break;
