@@ -37,7 +37,7 @@ namespace AvaloniapelraRo.Models
         /// Matches any macro segment that contains at least one '#'. ExecuteMacroCommands treats
         /// such a segment as a pause.
         /// </summary>
-        private Regex _rg = new(@"#+");
+        private Regex _pauseSegment = new(@"#+");
         public AutoResetEvent HistoryEvent = new(false);
 
         public bool TrueSync { get; set; } = false;
@@ -103,9 +103,9 @@ namespace AvaloniapelraRo.Models
             SendCommand("EX0403021;");
         }
 
-        internal void ExecuteCommand(string text, bool v, int delay = 0)
+        internal void ExecuteCommand(string text, bool processResult, int delay = 0)
         {
-            SendCommand(text, v, delay);
+            SendCommand(text, processResult, delay);
         }
 
         /// <summary>
@@ -271,8 +271,8 @@ namespace AvaloniapelraRo.Models
 
         public void MonitorOnOff(bool b)
         {
-            char duo = b ? '1' : '0';
-            SendCommand("ML000" + duo + ";", true);
+            char state = b ? '1' : '0';
+            SendCommand("ML000" + state + ";", true);
         }
 
         internal void NoiseBlankerMainOn(bool isOn)
@@ -299,7 +299,7 @@ namespace AvaloniapelraRo.Models
         {
             // The returned task is not awaited, so the ports may still be opening when this
             // returns.
-            var openCtPortsTask = Port?.OpenPortsAsync();
+            Port?.OpenPortsAsync();
         }
 
         public void PlayCWMemory(int s)
@@ -425,14 +425,12 @@ namespace AvaloniapelraRo.Models
 
         public void SetAGCMain(char agcMainValue)
         {
-            var v = agcMainValue;
-            SendCommand($"GT0{v};", true);
+            SendCommand($"GT0{agcMainValue};", true);
         }
 
         public void SetAGCSub(char agcSubValue)
         {
-            var v = agcSubValue;
-            SendCommand($"GT1{v};", true);
+            SendCommand($"GT1{agcSubValue};", true);
         }
 
         internal void SetAMCLevel(double newV)
@@ -490,12 +488,12 @@ namespace AvaloniapelraRo.Models
         {
             // A null band is ignored and nothing is sent.
             if (s == null) return;
-            var s1 = _radio.VFOSelected;
+            var selectedVfo = _radio.VFOSelected;
             // If the band is for the VFO that is not selected, switch to it first. The original
             // selection is restored afterwards, so the user's VFO choice is kept.
-            if (s1 != (int)side) SendCommandPause($"VS{(int)side};",false);
+            if (selectedVfo != (int)side) SendCommandPause($"VS{(int)side};",false);
             SendCommandPause("BS" + s + ";",false);
-            if (s1 != (int)side) SendCommandPause($"VS{s1};",false);
+            if (selectedVfo != (int)side) SendCommandPause($"VS{selectedVfo};",false);
         }
 
         public void SetBreakIn(bool? cbIsChecked)
@@ -532,7 +530,7 @@ namespace AvaloniapelraRo.Models
             SendCommand($"CO01{newV:0000};");
         }
 
-        internal void SetContourOn(int v, bool isOn) => SendCommand($"CO{v}0{(isOn ? "0001" : "0000")};", true);
+        internal void SetContourOn(int side, bool isOn) => SendCommand($"CO{side}0{(isOn ? "0001" : "0000")};", true);
 
         internal void SetContourSubFreq(double newV)
         {
@@ -643,9 +641,9 @@ namespace AvaloniapelraRo.Models
             SendCommand("MD0" + s + ";");
         }
 
-        internal void SetModeMain(string v1, bool v2)
+        internal void SetModeMain(string mode, bool processResult)
         {
-            SendCommandPause("MD0" + v1 + ";", v2);
+            SendCommandPause("MD0" + mode + ";", processResult);
         }
 
         internal void SetModeSub(char s)
@@ -653,9 +651,9 @@ namespace AvaloniapelraRo.Models
             SendCommand("MD1" + s + ";");
         }
 
-        internal void SetModeSub(string s, bool v2)
+        internal void SetModeSub(string mode, bool processResult)
         {
-            SendCommandPause("MD1" + s + ";", v2);
+            SendCommandPause("MD1" + mode + ";", processResult);
         }
 
         public void SetMonitorLevel(double value)
@@ -691,18 +689,18 @@ namespace AvaloniapelraRo.Models
             SendCommand($"KP{pitch:00};", false);
         }
 
-        internal void SetPowerOutput(int v)
+        internal void SetPowerOutput(int power)
         {
-            var p1 = $"{v:000}";
+            var p1 = $"{power:000}";
             var cmd = "PC" + p1 + ";";
             SendCommand(cmd, false);
         }
 
-        internal void SetPowerOutput(int v1, bool v2)
+        internal void SetPowerOutput(int power, bool processResult)
         {
-            var p1 = $"{v1:000}";
+            var p1 = $"{power:000}";
             var cmd = "PC" + p1 + ";";
-            SendCommand(cmd, v2);
+            SendCommand(cmd, processResult);
         }
 
         internal void SetProcessorLevel(double newV)
@@ -721,26 +719,24 @@ namespace AvaloniapelraRo.Models
 
         public void SetRoofingFilter(Side side, char roofingValue)
         {
-            var v = roofingValue;
-
             try
             {
                 // Only '6' to '9' and 'A' are accepted, mapped to '1' to '5'. Anything else is
                 // logged and no command is sent.
-                var c = v switch
+                var c = roofingValue switch
                 {
                     '6' => '1',
                     '7' => '2',
                     '8' => '3',
                     '9' => '4',
                     'A' => '5',
-                    _ => throw new ArgumentOutOfRangeException(nameof(roofingValue), v, "unexpected roofing filter value.")
+                    _ => throw new ArgumentOutOfRangeException(nameof(roofingValue), roofingValue, "unexpected roofing filter value.")
                 };
                 SendCommand($"RF{(int)side}{c};", true);
             }
             catch (ArgumentOutOfRangeException)
             {
-                MyLogger.Log().Info($"Unexpected main roofing filter selection {v}.");
+                MyLogger.Log().Info($"Unexpected main roofing filter selection {roofingValue}.");
             }
         }
 
@@ -831,16 +827,16 @@ namespace AvaloniapelraRo.Models
             if (state != null) SendCommand($"VT{i}{(state.Value ? 1 : 0)}+0;", true);
         }
 
-        internal void SetVFOA(int param1, bool processResult = false)
+        internal void SetVFOA(int frequency, bool processResult = false)
         {
             // Nine-digit zero-padded frequency: 14074000 gives "FA014074000;".
-            var s = $"FA{param1:000000000};";
+            var s = $"FA{frequency:000000000};";
             SendCommand(s, processResult);
         }
 
-        internal void SetVFOB(int param1, bool processResult = false)
+        internal void SetVFOB(int frequency, bool processResult = false)
         {
-            var s = $"FB{param1:000000000};";
+            var s = $"FB{frequency:000000000};";
             SendCommand(s, processResult);
         }
 
@@ -977,7 +973,7 @@ namespace AvaloniapelraRo.Models
                 {
                     case var _ when s == string.Empty:
                         continue;
-                    case var _ when _rg.IsMatch(s):
+                    case var _ when _pauseSegment.IsMatch(s):
                         {
                             // The pause is 50 ms per character of the segment: "###" waits 150 ms.
                             var delay = 50 * s.Length;
