@@ -46,8 +46,8 @@ public class CatPort
     /// earlier sends only wait 2 ms.
     /// </summary>
     private static          double  _timeToSendChar;
-    private readonly        IObservable<string>           ob;
-    private readonly        IObservable<SendQueueEntry> ob1;
+    private readonly        IObservable<string>           _inputObservable;
+    private readonly        IObservable<SendQueueEntry> _sendObservable;
     private          SerialPort?    _serialPort;
     private          IDisposable _outputSubscription;
     private readonly         IDisposable          _inputSubscription;
@@ -88,12 +88,12 @@ public class CatPort
     public CatPort()
     {
         // Lets create our Rx 
-        ob          = _inputQueue.GetConsumingEnumerable().ToObservable(TaskPoolScheduler.Default);
-        InputStream = ob.Publish();
+        _inputObservable = _inputQueue.GetConsumingEnumerable().ToObservable(TaskPoolScheduler.Default);
+        InputStream = _inputObservable.Publish();
         _inputSubscription = InputStream.Connect();
 
-        ob1          = _sendQueue.GetConsumingEnumerable().ToObservable(TaskPoolScheduler.Default);
-        OutputStream = ob1.Publish();
+        _sendObservable = _sendQueue.GetConsumingEnumerable().ToObservable(TaskPoolScheduler.Default);
+        OutputStream = _sendObservable.Publish();
         // Connected before Subscribe, so entries added in between have no observer; the
         // constructor adds none.
         OutputStream.Connect();
@@ -445,7 +445,7 @@ public class CatPort
     {
         if (App.Services != null)
         {
-            Model c = Model.Instance;
+            Model model = Model.Instance;
             if (!Model.IsClosing)
                 while (_serialPort != null && _serialPort.IsOpen && _serialPort.BytesToRead > 0)
                 {
@@ -475,12 +475,12 @@ public class CatPort
                         // semaphore release per reply; otherwise they feed InputStream.
                         if (Model.RunningSynchronously.Value == true)
                         {
-                            if (c != null)
+                            if (model != null)
                                 if (!p.StartsWith("RM"))
                                 {
                                     // Ignore the RM command (received but ignored as yet)
-                                    c.ResponseQueue.Enqueue(p);
-                                    c.ResponseSemaphore.Release();
+                                    model.ResponseQueue.Enqueue(p);
+                                    model.ResponseSemaphore.Release();
                                 }
                         }
                         else
@@ -675,12 +675,12 @@ public class CatPort
     /// Queues a command when the run flag is set and either SendCmd or processResult is true; |
     /// binds tighter than &amp;&amp;.
     /// </summary>
-    internal void SendCommand(string v, bool processResult = false, int delay = 0)
+    internal void SendCommand(string command, bool processResult = false, int delay = 0)
     {
         if (Model.Instance.RunFlag && Model.Radio.SendCmd | processResult)
         {
-            MyLogger.Log().Debug($"Send command {v}, {processResult}, {delay}");
-            _sendQueue.Add(new SendQueueEntry(v, processResult, delay));
+            MyLogger.Log().Debug($"Send command {command}, {processResult}, {delay}");
+            _sendQueue.Add(new SendQueueEntry(command, processResult, delay));
         }
     }
 
@@ -690,7 +690,7 @@ public class CatPort
         if (_serialPort != null) _serialPort.BaudRate = speed;
     }
 
-    public delegate   void AINotificationDelegate(string param1);
+    public delegate   void AINotificationDelegate(string message);
 
     public void StopCleaning()
     {

@@ -7,8 +7,8 @@ namespace AvaloniapelraRo.Models;
 /// </summary>
 public class SDRSerialPort : SerialPort
 {
-    public SDRSerialPort(string pconfPortName, int pconfPortSpeed, Parity none, int i, StopBits one, string app) :
-        base(pconfPortName, pconfPortSpeed, none, i, one)
+    public SDRSerialPort(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits, string app) :
+        base(portName, baudRate, parity, dataBits, stopBits)
     {
         App = app;
     }
