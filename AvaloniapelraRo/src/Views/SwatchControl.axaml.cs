@@ -23,7 +23,7 @@ namespace AvaloniapelraRo.Views
             // Row 1 puts the sample below the radio button's row.
             Grid.SetRow(control, 1);
             Grid.SetColumn(control, 0);
-            ggg.Children.Add(control);
+            SwatchGrid.Children.Add(control);
 
             sampleControl = control;
             // Each call registers this swatch again. Swatches that never call AddControl are not
