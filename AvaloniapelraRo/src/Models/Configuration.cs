@@ -83,8 +83,8 @@ namespace AvaloniapelraRo.Models
 					{
 						// ShowAsync is not awaited, so loading carries on with the default
 						// RadioPort until the message is acknowledged; then the program ends.
-						var box2 = MessageBoxManager.GetMessageBoxStandard("Error", "Incomplete configuration - cannot continue", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.None, WindowStartupLocation.CenterScreen);
-						box2.ShowAsync().ContinueWith(_ => Environment.Exit(-1));
+						var box = MessageBoxManager.GetMessageBoxStandard("Error", "Incomplete configuration - cannot continue", ButtonEnum.Ok, MsBox.Avalonia.Enums.Icon.None, WindowStartupLocation.CenterScreen);
+						box.ShowAsync().ContinueWith(_ => Environment.Exit(-1));
 					}
 
 					var voiceMeeterNode = doc.XPathSelectElement("//VoiceMeeter");
@@ -305,8 +305,8 @@ namespace AvaloniapelraRo.Models
 					if (tuningNode != null)
 					{
 						Tuning = new TuningConfiguration();
-						string? value2 = tuningNode.XPathSelectElement("//SpinThreshold")?.Value;
-						if (value2 != null) Tuning.SpinThreshold = int.Parse(value2);
+						string? spinThreshold = tuningNode.XPathSelectElement("//SpinThreshold")?.Value;
+						if (spinThreshold != null) Tuning.SpinThreshold = int.Parse(spinThreshold);
 					}
 					else
 					{
@@ -320,8 +320,8 @@ namespace AvaloniapelraRo.Models
 						if (themeNode != null)
 						{
 							Theme = new ThemeConfiguration();
-							string? value2 = themeNode.XPathSelectElement("//BaseTheme")?.Value;
-							if (value2 != null) Theme.ThemeName = value2;
+							string? baseTheme = themeNode.XPathSelectElement("//BaseTheme")?.Value;
+							if (baseTheme != null) Theme.ThemeName = baseTheme;
 						}
 						else
 						{
