@@ -278,7 +278,6 @@ namespace AvaloniapelraRo.Models
                     ProcessStartInfo info = new ProcessStartInfo();
                     if (File.Exists(programPath))
                     {
-                        programPath = Config?.ScreenExecutableConfig.Path;
                         Utilities.MyLogger.Log().Info("display window executable is " + programPath);
                     }
                     else
@@ -622,7 +621,7 @@ namespace AvaloniapelraRo.Models
             }));
             AutoinformationProcessor.AddAction("DT", (_ =>
             {
-                ((Swan.Threading.AtomicTypeBase<bool>)AllInitialized).Value = true;
+                AllInitialized.Value = true;
                 AllInitialValuesReceived.Set();
             }));
             AutoinformationProcessor.AddAction("EX", (s => { _radioConfig?.ProcessEXMessage(s); }));
@@ -764,22 +763,22 @@ namespace AvaloniapelraRo.Models
             }));
             AutoinformationProcessor.AddAction("MG", (s =>
             {
-                var hz = s.Substring(2, 3);
-                var i = int.Parse(hz);
+                var gain = s.Substring(2, 3);
+                var i = int.Parse(gain);
                 this.RadioModel!.MicGain = i;
             }));
             AutoinformationProcessor.AddAction("ML", (s =>
             {
                 var type = s[2];
-                var hz = s.Substring(3, 3);
+                var value = s.Substring(3, 3);
 
                 switch (type)
                 {
                     case '0':
-                        this.RadioModel!.MonitorState = hz == "001";
+                        this.RadioModel!.MonitorState = value == "001";
                         break;
                     case '1':
-                        this.RadioModel!.MonitorLevel = int.Parse(hz);
+                        this.RadioModel!.MonitorLevel = int.Parse(value);
                         break;
                 }
             }));
@@ -808,20 +807,20 @@ namespace AvaloniapelraRo.Models
             }));
             AutoinformationProcessor.AddAction("NL", (s =>
             {
-                var hz = s.Substring(3, 3);
-                var i = int.Parse(hz);
+                var level = s.Substring(3, 3);
+                var i = int.Parse(level);
                 this.RadioModel!.NoiseBlankerLevel = i;
             }));
             AutoinformationProcessor.AddAction("KP", (s =>
             {
-                var hz = s.Substring(2, 2);
-                var i = int.Parse(hz);
+                var pitch = s.Substring(2, 2);
+                var i = int.Parse(pitch);
                 this.RadioModel!.KeyerPitch = i;
             }));
             AutoinformationProcessor.AddAction("KS", (s =>
             {
-                var hz = s.Substring(2, 3);
-                var i = int.Parse(hz);
+                var speed = s.Substring(2, 3);
+                var i = int.Parse(speed);
                 this.RadioModel!.KeyerSpeed = i;
             }));
             AutoinformationProcessor.AddAction("OI", (s =>
@@ -854,8 +853,8 @@ namespace AvaloniapelraRo.Models
             }));
             AutoinformationProcessor.AddAction("PC", (s =>
             {
-                var hz = s.Substring(2, 3);
-                var i = int.Parse(hz);
+                var power = s.Substring(2, 3);
+                var i = int.Parse(power);
                 this.RadioModel!.PowerOutput = i;
             }));
             AutoinformationProcessor.AddAction("RF", (s =>
@@ -1309,13 +1308,13 @@ namespace AvaloniapelraRo.Models
             return true;
         }
 
-        public static void Shutdown(int i)
+        public static void Shutdown(int exitCode)
         {
             // Only a classic desktop lifetime can be shut down; under any other lifetime this does
             // nothing.
-            var cdsa = Avalonia.Application.Current?.ApplicationLifetime as Avalonia.Controls.ApplicationLifetimes
+            var desktop = Avalonia.Application.Current?.ApplicationLifetime as Avalonia.Controls.ApplicationLifetimes
                 .IClassicDesktopStyleApplicationLifetime;
-            cdsa?.Shutdown(i);
+            desktop?.Shutdown(exitCode);
         }
 
         public void Terminate()
