@@ -132,11 +132,11 @@ public partial class MainWindow : Window
   private void LevelSlider_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
   {
     double val = LevelSlider.Value;
-    double test = val + ((e.Delta > 0) ? 1.0 : -1.0);
+    double stepped = val + ((e.Delta > 0) ? 1.0 : -1.0);
     // The step is applied only while the result stays within the slider's -61..61 range.
-    if (test is >= -61 and <= 61)
+    if (stepped is >= -61 and <= 61)
     {
-      LevelSlider.Value = test;
+      LevelSlider.Value = stepped;
     }
   }
 

@@ -21,25 +21,22 @@ public class MyLogger
   
   static MyLogger()
   {
-    // This path is built but not used. tPath below is the one that is read.
-    var configFile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) +
-                     "/IXRINOR/pelraRo/log4net.config";
-    var tPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
+    var configPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
       "IXRINOR/pelraRo/log4net.config");
-    var tSource = System.IO.Path.Combine(System.AppContext.BaseDirectory,
+    var sourcePath = System.IO.Path.Combine(System.AppContext.BaseDirectory,
       "log4net.config");
     // The default config is copied from the application folder only on first run, so later edits
     // in Documents are kept.
-    if (!File.Exists(tPath))
+    if (!File.Exists(configPath))
     {
       try
       {
-        var directory = System.IO.Path.GetDirectoryName(tPath) ?? string.Empty;
+        var directory = System.IO.Path.GetDirectoryName(configPath) ?? string.Empty;
         if (!System.IO.Directory.Exists(directory))
         {
           System.IO.Directory.CreateDirectory(directory);
         }
-        System.IO.File.Copy(tSource, tPath,true);
+        System.IO.File.Copy(sourcePath, configPath,true);
       }
       catch (Exception ex)
       {
@@ -50,7 +47,7 @@ public class MyLogger
       }
     }
     // Watching the file means logging changes take effect without a restart.
-    log4net.Config.XmlConfigurator.ConfigureAndWatch(new FileInfo(tPath));
+    log4net.Config.XmlConfigurator.ConfigureAndWatch(new FileInfo(configPath));
     log = LogManager.GetLogger("CatsScreen");
   }
 
@@ -121,17 +118,17 @@ public class ScreenRpc : IScreenRpc
    public void SetSpan(char side, char span)
   {
     log.Info($"SetSpan {side} {span}");
-    var cb = side == '0' ? _parent.MainSpanComboBox : _parent.SubSpanComboBox;
+    var comboBox = side == '0' ? _parent.MainSpanComboBox : _parent.SubSpanComboBox;
     // The items are read on the UI thread, which owns them; this call arrives on a pool thread.
     Application.Current.Dispatcher.Invoke(new Action(delegate
     {
-      foreach (var item in cb.Items)
+      foreach (var item in comboBox.Items)
       {
         var comboItem = (System.Windows.Controls.ComboBoxItem)item;
         if ((string)comboItem.Tag == span.ToString())
         {
           // A span with no matching tag leaves the current selection unchanged.
-          cb.SelectedItem = comboItem; // Found it
+          comboBox.SelectedItem = comboItem; // Found it
         }        
       }
     }));
