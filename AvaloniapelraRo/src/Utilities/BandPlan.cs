@@ -50,9 +50,9 @@ namespace AvaloniapelraRo.Utilities
                 List<BandPlanEntry> ls = l.FindAll(e => e.EntryType == EntryType.Secondary);
                 // Falls back to "General" when only secondary entries cover the frequency;
                 // secondary names are appended with single spaces, e.g. "General CW".
-                string p1 = p != null ? p.Name : "General";
-                ls.ForEach(e => p1 += " " + e.Name); 
-                return p1;
+                string name = p != null ? p.Name : "General";
+                ls.ForEach(e => name += " " + e.Name); 
+                return name;
             }
             else return "None";
         }
