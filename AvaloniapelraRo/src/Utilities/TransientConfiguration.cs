@@ -80,33 +80,33 @@ internal class TransientConfiguration
         // Matches the first element with this name anywhere in the document.
         XElement? ele = config.XPathSelectElement("//" + key);
         // Provide defaults just in case
-        int topv = 50;
-        int leftv = 50;
+        int top = 50;
+        int left = 50;
         int width = 200;
         int height = 200;
         bool visible = false;
         
         if (ele != null && ele.HasAttributes)
         {
-            string? width_s = ele.Attribute("width")?.Value;
-            string? height_s = ele.Attribute("height")?.Value;
-            string? top = ele.Attribute("top")?.Value;
-            string? left_s = ele.Attribute("left")?.Value;
+            string? widthText = ele.Attribute("width")?.Value;
+            string? heightText = ele.Attribute("height")?.Value;
+            string? topText = ele.Attribute("top")?.Value;
+            string? leftText = ele.Attribute("left")?.Value;
             // Only the exact lower-case text "true" counts as visible.
             visible = ele.Attribute("visible")?.Value == "true";
             // A parse failure keeps defaults for that value and any later ones, since parsing
             // stops at the first bad attribute.
             try
             {
-                if(height_s != null) height = int.Parse(height_s);
-                if(width_s != null) width = int.Parse(width_s);
-                if(top != null) topv = int.Parse(top);
-                if(left_s != null) leftv = int.Parse(left_s);
+                if(heightText != null) height = int.Parse(heightText);
+                if(widthText != null) width = int.Parse(widthText);
+                if(topText != null) top = int.Parse(topText);
+                if(leftText != null) left = int.Parse(leftText);
             }
             catch(Exception e) { }
         }
 
-        return new WindowGeometry(topv, leftv, height, width, visible);
+        return new WindowGeometry(top, left, height, width, visible);
     }
 
     public bool Save()
