@@ -91,9 +91,9 @@ public class AppRPC : IAppRPC
         MyLogger.Log().Info("pelraRo connected to screen server.");
     }
 
-    public void SetLevel(double eNewValue)
+    public void SetLevel(double level)
     {
         // The cast truncates toward zero, so 12.9 becomes 12 and -0.5 becomes 0.
-        _radioModel.SSLevelMain = (int) eNewValue;
+        _radioModel.SSLevelMain = (int) level;
     }
 }

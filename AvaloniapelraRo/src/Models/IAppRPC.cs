@@ -10,5 +10,5 @@ public interface IAppRPC
     void SetSpan(string side, int tag);
     void SetSSMode(int side, char tag);
     void ConnectBack();
-    void SetLevel(double eNewValue);
+    void SetLevel(double level);
 }

@@ -17,7 +17,7 @@ namespace AvaloniapelraRo.Models
 
     public void ConnectBack();
 
-    public void SetLevel(double eNewValue);
+    public void SetLevel(double level);
   }
 }
 
